@@ -23,12 +23,14 @@ public class NetworkTests : IDisposable
 	StringWriter m_errors = new StringWriter();
 	readonly TextWriter m_stdErr = Console.Error;
 	StringWriter m_serverLog = new StringWriter();
+	TextWriter m_syncServerLog;
 	GameServer m_server;
 
 	public NetworkTests()
 	{
 		Console.SetError(m_errors);
-		m_server = new GameServer(0, TextWriter.Synchronized(m_serverLog));
+		m_syncServerLog = TextWriter.Synchronized(m_serverLog);
+		m_server = new GameServer(0, m_syncServerLog);
 		m_server.Start();
 	}
 
@@ -40,6 +42,15 @@ public class NetworkTests : IDisposable
 			NetworkHelper.Poll();
 		}
 		Console.SetError(m_stdErr);
+	}
+
+	/// <summary> What the server printed so far; its writer locks itself while it writes. </summary>
+	string ServerLog()
+	{
+		lock (m_syncServerLog)
+		{
+			return m_serverLog.ToString();
+		}
 	}
 
 	static NetworkView MakeView(int _tid, out Probe _probe)
@@ -98,7 +109,7 @@ public class NetworkTests : IDisposable
 		Assert.EndsWith("sm4", peerIn.ReadLine());
 		WaitFor(() => probe.m_calls.Count == 2);
 		Assert.Equal(new[] { "m2", "4 m3 True 2.5" }, probe.m_calls);
-		WaitFor(() => m_serverLog.ToString().Contains("sm5"));
+		WaitFor(() => ServerLog().Contains("sm5"));
 		UnityEngine.Object.Destroy(view.gameObject);
 	}
 
@@ -124,8 +135,8 @@ public class NetworkTests : IDisposable
 		scene.m_cardPanel.SendMessage("OnClickSpeedCard");
 		scene.m_recordMgr.m_records[2].m_guiInt.SendMessage("OnClick");
 		scene.m_hud.m_uiTeleportTrans.GetChild(0).SendMessage("OnTeleport");
-		WaitFor(() => m_serverLog.ToString().Contains("VIP"));
-		string log = m_serverLog.ToString();
+		WaitFor(() => ServerLog().Contains("VIP"));
+		string log = ServerLog();
 		Assert.Contains("RPC to Server: OnActiveSpeedCard() on view 1", log);
 		Assert.Contains("friend request to Rookie", log);
 		scene.Destroy();
