@@ -111,8 +111,10 @@ public class CombatUserTests : SceneTest
 	}
 
 	[Fact]
-	public void FirstUsePanelShowsOnlyUnitsNotYetUsed()
+	public void FactoryStartsOnItsFirstTabAndIntroducesUnusedUnits()
 	{
+		KGuiTab[] tabs = m_combatUser.GetComponentsInChildren<KGuiTab>(true);
+		Assert.Equal(new[] { "UnitTab", "UnitBK" }, Array.ConvertAll(Array.FindAll(tabs, tab => tab.gameObject.activeInHierarchy), tab => tab.name));
 		m_userInfo.m_userStateList.Add(KDBUserInfo.EUserState.eFirstUseBadBoy);
 		m_combatUser.m_firstUseUnitPanel.InitFirstUseUnitPanel();
 		KGuiFirstUseUnitItem[] items = m_combatUser.m_firstUseUnitPanel.GetComponentsInChildren<KGuiFirstUseUnitItem>(true);

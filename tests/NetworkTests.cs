@@ -132,6 +132,7 @@ public class NetworkTests : IDisposable
 		CombatScene scene = new CombatScene("127.0.0.1", m_server.Port, false);
 		Engine.Tick(0.125f);
 		Engine.Tick(0.125f);
+		Assert.False(scene.m_touchPad.gameObject.activeSelf);
 		scene.m_cardPanel.SendMessage("OnClickSpeedCard");
 		scene.m_recordMgr.m_records[2].m_guiInt.SendMessage("OnClick");
 		scene.m_hud.m_uiTeleportTrans.GetChild(0).SendMessage("OnTeleport");
