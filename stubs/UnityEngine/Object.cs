@@ -123,7 +123,7 @@ namespace UnityEngine
 			// Only the game's own [Serializable] classes; library ones (Dictionary...) are shared.
 			if (type.IsClass && type.Assembly != typeof(object).Assembly && type.IsDefined(typeof(SerializableAttribute), false))
 			{
-				object result = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+				object result = RuntimeHelpers.GetUninitializedObject(type);
 				for (Type t = type; t is not null; t = t.BaseType)
 				{
 					foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
