@@ -69,6 +69,7 @@ public class CombatScene
 		m_gameMgr.m_combatState = m_combatState = Add<KCombatState>("CombatState", root);
 		m_combatState.m_ePlayMode = _serverHost == "" ? KCombatState.EPlayMode.eOfflineGame : KCombatState.EPlayMode.eOnlineGame;
 		m_combatState.m_rtsCam = m_rtsCam = Add<KRTSCamera>("RTSCamera", root);
+		m_combatState.m_cutdownTimer = new KTimer(300f);
 
 		m_localPI = MakePlayer("Commander", 0, 1);
 		MakePlayer("Wingman", 0, 2).m_score = 40;
@@ -111,6 +112,7 @@ public class CombatScene
 
 		m_root.SetActive(true);
 		m_combatUser.InitPanel();
+		m_combatUser.m_guiCutdownClock.m_cutdownTimer = m_combatState.m_cutdownTimer;
 		m_combatUser.Reset();
 		m_recordMgr.InitPanel();
 		m_statementPanel.InitPanel();
@@ -209,7 +211,6 @@ public class CombatScene
 		combatUser.m_guiRespawnUnit = m_respawnUnit = Make<KGuiRespawnUnit>("RespawnUnit", trans);
 		m_respawnUnit.gameObject.SetActive(false);
 		combatUser.m_guiCutdownClock = m_cutdownClock = Make<KGuiCutdownClock>("CutdownClock", trans);
-		m_cutdownClock.m_cutdownTimer = new KTimer(300f);
 		combatUser.m_initFactoryTab = Make<KGuiTab>("UnitTab", trans);
 		Make<KGuiTab>("AmmoTab", trans);
 		combatUser.m_initUnitBKTab = Make<KGuiTab>("UnitBK", combatUser.m_initFactoryTab.transform);

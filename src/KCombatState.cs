@@ -2,8 +2,8 @@ using UnityEngine;
 using GameClient;
 
 /// <summary>
-/// The match: the local player, the combat HUD, mini map and camera, and the tactical cards, which
-/// are played on the server.
+/// The match: the local player, the combat HUD, mini map and camera, the match's countdown, and the
+/// tactical cards, which are played on the server.
 /// </summary>
 public class KCombatState : KGameState
 {
@@ -21,6 +21,13 @@ public class KCombatState : KGameState
 	public KRTSCamera m_rtsCam;
 	/// <summary> The faction that lost the match; -1 is a draw. </summary>
 	public int m_failureFaction = -1;
+	/// <summary> The match's countdown, advanced each frame; the combat panel's clock shows it. </summary>
+	public KTimer m_cutdownTimer;
+
+	void Update()
+	{
+		m_cutdownTimer.Update();
+	}
 
 	public void OnTurnOffTopView()
 	{

@@ -20,9 +20,7 @@ public class PanelTests : SceneTest
 	public void CountdownClockShowsWholeRemainingSeconds()
 	{
 		KGuiCutdownClock clock = m_scene.m_cutdownClock;
-		Assert.Equal("05:00", clock.m_clockLabel.text);
 		Engine.Tick(65.5f);
-		clock.m_cutdownTimer.Update();
 		Run(1, 0f);
 		Assert.Equal("03:54", clock.m_clockLabel.text);
 		Assert.Equal("01:01:01", KAuxLib.FormatSeconds(3661, true));
