@@ -16,9 +16,7 @@ public class KCanSkipConstructTutorial : MonoBehaviour
 			userInfo.GetBuilding("HEFactory").m_eState != KDBBuilding.EState.eIdle &&
 			userInfo.GetBuilding("PowerLab").m_eState != KDBBuilding.EState.eIdle)
 		{
-			// Uses the literal "-1" and not m_allSkipStep, so changing that field has no effect
-			// here.
-			m_gtp.ShowTutorial ("-1");
+			m_gtp.ShowTutorial (m_allSkipStep);
 		}
 		else
 		{

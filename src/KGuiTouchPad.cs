@@ -85,11 +85,9 @@ public class KGuiTouchPad : MonoBehaviour
 			ftouchPos.x -= Screen.width / 2;
 			ftouchPos.y -= Screen.height / 2;
 			Vector3 touchDir = ftouchPos - m_touchUITrans.localPosition;
-			// The clamp test uses the scaled radius, but the knob is placed at the unscaled
-			// m_touchBtnR.
 			if (touchDir.magnitude > curTouchBtnR)
 			{
-				m_touchBtnTrans.localPosition = touchDir.normalized * m_touchBtnR;
+				m_touchBtnTrans.localPosition = touchDir.normalized * curTouchBtnR;
 			}else
 			{
 				m_touchBtnTrans.localPosition = touchDir;

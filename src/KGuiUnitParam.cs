@@ -39,6 +39,7 @@ public class KGuiUnitParam : MonoBehaviour
 	
 	public void Reset (bool _showParam = true)
 	{
+		m_unit = null;
 		m_unitBloodSlider.sliderValue = 0f;
 		// A fixed default name, which also serves as the sprite name for the icon.
 		m_unitName.text = "SwordsMG";
