@@ -23,9 +23,9 @@ public class KGuiHUD : MonoBehaviour
 	private void Awake()
 	{
 		this.m_selfTrans = base.transform;
-		this.m_msgOnAddFactionFlag = new KMsgHandler2<int, KUnit>(new KMsgHandler2<int, KUnit>.Func(this.OnAddFactionFlag));
+		this.m_msgOnAddFactionFlag = new KMsgHandler2<int, KUnit>(this.OnAddFactionFlag);
 		this.m_msgOnAddFactionFlag.SubscribeMsg("OnAddFactionFlag", -1);
-		this.m_msgOnCreateResourceBuildingUI = new KMsgHandler1<KResourceBuilding>(new KMsgHandler1<KResourceBuilding>.Func(this.OnCreateResourceBuildingUI));
+		this.m_msgOnCreateResourceBuildingUI = new KMsgHandler1<KResourceBuilding>(this.OnCreateResourceBuildingUI);
 		this.m_msgOnCreateResourceBuildingUI.SubscribeMsg("OnCreateResourceBuildingUI", -1);
 	}
 
@@ -41,54 +41,54 @@ public class KGuiHUD : MonoBehaviour
 
 	private void OnAddFactionFlag(int _facID, KUnit _unit)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.m_headInfoPrefab);
-		KGuiHeadInfo componentInChildren = gameObject.GetComponentInChildren<KGuiHeadInfo>();
-		Transform transform = gameObject.transform;
-		transform.parent = this.m_uiUnitTrans;
-		transform.localPosition = Vector3.zero;
-		transform.localScale = Vector3.one;
-		componentInChildren.SetOwnerUnit(_unit);
+		GameObject uiGO = (GameObject)UnityEngine.Object.Instantiate(this.m_headInfoPrefab);
+		KGuiHeadInfo headInfo = uiGO.GetComponentInChildren<KGuiHeadInfo>();
+		Transform uiTrans = uiGO.transform;
+		uiTrans.parent = this.m_uiUnitTrans;
+		uiTrans.localPosition = Vector3.zero;
+		uiTrans.localScale = Vector3.one;
+		headInfo.SetOwnerUnit(_unit);
 		KGameManager.Get().m_combatState.m_guiMiniMap.ShowUnitMark(_unit);
 	}
 
 	private void OnCreateResourceBuildingUI(KResourceBuilding _rb)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.m_resourceBuildingInfoPrefab);
-		KGuiResourceBuilding component = gameObject.GetComponent<KGuiResourceBuilding>();
-		component.m_resBuildingName.text = KLocalizeManager.GetLocalizeText(_rb.m_name);
-		component.m_resProduction.text = "+$" + _rb.m_productionBonus;
-		component.m_followTargetTrans = _rb.m_uiTrans;
+		GameObject uiGO = (GameObject)UnityEngine.Object.Instantiate(this.m_resourceBuildingInfoPrefab);
+		KGuiResourceBuilding guiRB = uiGO.GetComponent<KGuiResourceBuilding>();
+		guiRB.m_resBuildingName.text = KLocalizeManager.GetLocalizeText(_rb.m_name);
+		guiRB.m_resProduction.text = "+$" + _rb.m_productionBonus;
+		guiRB.m_followTargetTrans = _rb.m_uiTrans;
 		// The card's capture timer copies the building's interval so its progress fill matches the
 		// real capture time.
-		component.m_captureTimer.m_fInterval = _rb.m_captureTimer.m_fInterval;
+		guiRB.m_captureTimer.m_fInterval = _rb.m_captureTimer.m_fInterval;
 		// The building keeps a reference to its card for later updates.
-		_rb.m_uiRB = component;
-		Transform transform = gameObject.transform;
-		transform.parent = this.m_uiResourceBuildingTrans;
-		transform.localPosition = Vector3.zero;
-		transform.localScale = Vector3.one;
+		_rb.m_uiRB = guiRB;
+		Transform uiTrans = uiGO.transform;
+		uiTrans.parent = this.m_uiResourceBuildingTrans;
+		uiTrans.localPosition = Vector3.zero;
+		uiTrans.localScale = Vector3.one;
 		if (_rb.m_teleportTrans != null)
 		{
-			bool flag = false;
+			bool showTeleport = false;
 			// A required faction of -1 means every faction may use the teleporter; otherwise only
 			// the local player's faction sees its marker.
 			if (_rb.m_requireFacID == -1)
 			{
-				flag = true;
+				showTeleport = true;
 			}
 			else if (_rb.m_requireFacID == KGameManager.Get().m_combatState.m_localPI.m_facID)
 			{
-				flag = true;
+				showTeleport = true;
 			}
-			if (flag)
+			if (showTeleport)
 			{
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(this.m_teleportPrefab);
-				KGuiTeleport component2 = gameObject.GetComponent<KGuiTeleport>();
-				component2.m_followTargetTrans = _rb.m_teleportTrans;
-				transform = gameObject.transform;
-				transform.parent = this.m_uiTeleportTrans;
-				transform.localPosition = Vector3.zero;
-				transform.localScale = Vector3.one;
+				uiGO = (GameObject)UnityEngine.Object.Instantiate(this.m_teleportPrefab);
+				KGuiTeleport guiTeleport = uiGO.GetComponent<KGuiTeleport>();
+				guiTeleport.m_followTargetTrans = _rb.m_teleportTrans;
+				uiTrans = uiGO.transform;
+				uiTrans.parent = this.m_uiTeleportTrans;
+				uiTrans.localPosition = Vector3.zero;
+				uiTrans.localScale = Vector3.one;
 			}
 		}
 	}
