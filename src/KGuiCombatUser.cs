@@ -84,15 +84,15 @@ public class KGuiCombatUser : MonoBehaviour
 	/// </summary>
 	public void InitPanel()
 	{
-		this.m_msgSyncPlayerInfo = new KMsgHandler1<KPlayerInfo>(new KMsgHandler1<KPlayerInfo>.Func(this.SetGuiPlayerInfo));
+		this.m_msgSyncPlayerInfo = new KMsgHandler1<KPlayerInfo>(this.SetGuiPlayerInfo);
 		this.m_msgSyncPlayerInfo.SubscribeMsg("SetGuiPlayerInfo", -1);
-		this.m_msgSyncCurrentAmmoName = new KMsgHandler2<string, string>(new KMsgHandler2<string, string>.Func(this.SyncCurrentAmmoName));
+		this.m_msgSyncCurrentAmmoName = new KMsgHandler2<string, string>(this.SyncCurrentAmmoName);
 		this.m_msgSyncCurrentAmmoName.SubscribeMsg("SyncCurrentAmmoName", -1);
-		this.m_msgOnSelectUnit = new KMsgHandler1<string>(new KMsgHandler1<string>.Func(this.OnSelectUnit));
+		this.m_msgOnSelectUnit = new KMsgHandler1<string>(this.OnSelectUnit);
 		this.m_msgOnSelectUnit.SubscribeMsg("OnSelectUnit", -1);
-		this.m_msgOpenPurchaseUnitPanel = new KMsgHandler0(new KMsgHandler0.Func(this.OpenPurchaseUnitPanel));
+		this.m_msgOpenPurchaseUnitPanel = new KMsgHandler0(this.OpenPurchaseUnitPanel);
 		this.m_msgOpenPurchaseUnitPanel.SubscribeMsg("OpenPurchaseUnitPanel", -1);
-		this.m_msgOnClosePurchaseUnitPanel = new KMsgHandler0(new KMsgHandler0.Func(this.OnCloseUnitPurchasePanel));
+		this.m_msgOnClosePurchaseUnitPanel = new KMsgHandler0(this.OnCloseUnitPurchasePanel);
 		this.m_msgOnClosePurchaseUnitPanel.SubscribeMsg("OnCloseUnitPurchasePanel", -1);
 		this.m_firstUseUnitPanel.InitFirstUseUnitPanel();
 		for (int i = 0; i != this.m_unitStatus.Count; i++)
@@ -194,10 +194,10 @@ public class KGuiCombatUser : MonoBehaviour
 		KDBUserInfo dbUserInfo = KGameManager.Get().m_dbUserInfo;
 		// One badge total for online chats, unread chats, pending approvals and new world chat;
 		// both hint badges are hidden only when the sum is zero.
-		int num = dbUserInfo.m_onlinePersonChatInfo + dbUserInfo.m_unReadChatNum + dbUserInfo.m_waitApproveNum + dbUserInfo.m_newWorldChatNum;
-		this.m_msgHintLabel1.text = num.ToString();
-		this.m_msgHintLabel2.text = num.ToString();
-		if (num == 0)
+		int contactCnt = dbUserInfo.m_onlinePersonChatInfo + dbUserInfo.m_unReadChatNum + dbUserInfo.m_waitApproveNum + dbUserInfo.m_newWorldChatNum;
+		this.m_msgHintLabel1.text = contactCnt.ToString();
+		this.m_msgHintLabel2.text = contactCnt.ToString();
+		if (contactCnt == 0)
 		{
 			this.m_contactHint1.SetActive(false);
 			this.m_contactHint2.SetActive(false);
@@ -222,8 +222,7 @@ public class KGuiCombatUser : MonoBehaviour
 				}
 				else
 				{
-					int price = unitByName.m_price;
-					if (price > KGameManager.Get().m_combatState.m_localPI.m_money)
+					if (unitByName.m_price > KGameManager.Get().m_combatState.m_localPI.m_money)
 					{
 						keyValuePair.Value.m_ePurchaseState = KGuiUnitBuyInfo.EPurchaseState.eNotEnoughMoney;
 					}
@@ -232,20 +231,20 @@ public class KGuiCombatUser : MonoBehaviour
 						// Starts as "short of ammo" and is cleared by any ammo slot that needs no
 						// purchase or already holds at least its minimum load; a unit with no ammo
 						// slots stays marked short.
-						bool flag = true;
+						bool notEnoughAmmo = true;
 						for (int i = 0; i != unitByName.m_unitAmmoList.Count; i++)
 						{
-							KDBUnitAmmo kdbunitAmmo = unitByName.m_unitAmmoList[i];
-							if (kdbunitAmmo.m_dbAmmo == null)
+							KDBUnitAmmo unitAmmo = unitByName.m_unitAmmoList[i];
+							if (unitAmmo.m_dbAmmo == null)
 							{
-								flag = false;
+								notEnoughAmmo = false;
 							}
-							else if (kdbunitAmmo.m_minLoad <= kdbunitAmmo.m_dbAmmo.m_quantity)
+							else if (unitAmmo.m_minLoad <= unitAmmo.m_dbAmmo.m_quantity)
 							{
-								flag = false;
+								notEnoughAmmo = false;
 							}
 						}
-						if (flag)
+						if (notEnoughAmmo)
 						{
 							keyValuePair.Value.m_ePurchaseState = KGuiUnitBuyInfo.EPurchaseState.eNotEnoughAmmo;
 						}
@@ -260,19 +259,19 @@ public class KGuiCombatUser : MonoBehaviour
 			// counts follow money and stock while the panel is open.
 			if (this.m_curSelectUnit != string.Empty)
 			{
-				KDBUnit unitByName2 = KGameManager.Get().m_dbUserInfo.GetUnitByName(this.m_curSelectUnit);
+				KDBUnit selectDBUnit = KGameManager.Get().m_dbUserInfo.GetUnitByName(this.m_curSelectUnit);
 				KCombatState combatState = KGameManager.Get().m_combatState;
-				this.m_timeConsumeLabel.text = combatState.GetUnitProduceTime(unitByName2, combatState.m_localPI).ToString("F1") + KLocalizeManager.GetLocalizeText("eDesc_Sec");
+				this.m_timeConsumeLabel.text = combatState.GetUnitProduceTime(selectDBUnit, combatState.m_localPI).ToString("F1") + KLocalizeManager.GetLocalizeText("eDesc_Sec");
 				for (int j = 0; j != this.m_guiAmmoItemList.Length; j++)
 				{
-					if (j >= unitByName2.m_unitAmmoList.Count)
+					if (j >= selectDBUnit.m_unitAmmoList.Count)
 					{
 						this.m_guiAmmoItemList[j].gameObject.SetActive(false);
 					}
 					else
 					{
 						this.m_guiAmmoItemList[j].gameObject.SetActive(true);
-						if (unitByName2.m_unitAmmoList[j].m_dbAmmo == null)
+						if (selectDBUnit.m_unitAmmoList[j].m_dbAmmo == null)
 						{
 							this.m_guiAmmoItemList[j].ShowNoNeedBuy();
 						}
@@ -280,17 +279,17 @@ public class KGuiCombatUser : MonoBehaviour
 						{
 							this.m_guiAmmoItemList[j].ShowBuyBtn();
 						}
-						this.m_guiAmmoItemList[j].m_ammoName.m_param1 = unitByName2.m_unitAmmoList[j].m_ammoName;
-						this.m_guiAmmoItemList[j].m_ammoNameLabel.text = KLocalizeManager.GetLocalizeAmmoText(unitByName2.m_unitAmmoList[j].m_ammoName);
-						if (unitByName2.m_unitAmmoList[j].m_dbAmmo == null)
+						this.m_guiAmmoItemList[j].m_ammoName.m_param1 = selectDBUnit.m_unitAmmoList[j].m_ammoName;
+						this.m_guiAmmoItemList[j].m_ammoNameLabel.text = KLocalizeManager.GetLocalizeAmmoText(selectDBUnit.m_unitAmmoList[j].m_ammoName);
+						if (selectDBUnit.m_unitAmmoList[j].m_dbAmmo == null)
 						{
-							this.m_guiAmmoItemList[j].m_ammoDamageLabel.text = unitByName2.m_unitAmmoList[j].m_damage.ToString();
-							this.m_guiAmmoItemList[j].m_ammoCountLabel.text = unitByName2.m_unitAmmoList[j].m_minLoad.ToString();
+							this.m_guiAmmoItemList[j].m_ammoDamageLabel.text = selectDBUnit.m_unitAmmoList[j].m_damage.ToString();
+							this.m_guiAmmoItemList[j].m_ammoCountLabel.text = selectDBUnit.m_unitAmmoList[j].m_minLoad.ToString();
 						}
 						else
 						{
-							this.m_guiAmmoItemList[j].m_ammoDamageLabel.text = unitByName2.m_unitAmmoList[j].m_dbAmmo.m_damage.ToString();
-							this.m_guiAmmoItemList[j].m_ammoCountLabel.text = unitByName2.m_unitAmmoList[j].m_dbAmmo.m_quantity.ToString();
+							this.m_guiAmmoItemList[j].m_ammoDamageLabel.text = selectDBUnit.m_unitAmmoList[j].m_dbAmmo.m_damage.ToString();
+							this.m_guiAmmoItemList[j].m_ammoCountLabel.text = selectDBUnit.m_unitAmmoList[j].m_dbAmmo.m_quantity.ToString();
 						}
 					}
 				}
@@ -348,50 +347,44 @@ public class KGuiCombatUser : MonoBehaviour
 	/// </summary>
 	private void Rank()
 	{
-		KPlayerInfo[] componentsInChildren = KGameManager.Get().m_playerListTrans.GetComponentsInChildren<KPlayerInfo>();
-		SortedDictionary<int, List<KPlayerInfo>> sortedDictionary = new SortedDictionary<int, List<KPlayerInfo>>();
-		int num = 0;
-		for (int i = 0; i != componentsInChildren.Length; i++)
+		KPlayerInfo[] playerInfoArray = KGameManager.Get().m_playerListTrans.GetComponentsInChildren<KPlayerInfo>();
+		SortedDictionary<int, List<KPlayerInfo>> rankTable = new SortedDictionary<int, List<KPlayerInfo>>();
+		for (int i = 0; i != playerInfoArray.Length; i++)
 		{
-			KPlayerInfo kplayerInfo = componentsInChildren[i];
-			if (kplayerInfo.m_ePlayerRole != KPlayerInfo.EPlayerRole.eAudience)
+			KPlayerInfo pi = playerInfoArray[i];
+			if (pi.m_ePlayerRole != KPlayerInfo.EPlayerRole.eAudience)
 			{
 				// Example: score 100, 5 kills and 2 deaths give a key of 103.
-				int key = kplayerInfo.m_score + kplayerInfo.m_killCnt - kplayerInfo.m_deadCnt;
+				int key = pi.m_score + pi.m_killCnt - pi.m_deadCnt;
 				List<KPlayerInfo> list;
-				if (sortedDictionary.TryGetValue(key, out list))
+				if (rankTable.TryGetValue(key, out list))
 				{
-					list.Add(kplayerInfo);
-					num++;
+					list.Add(pi);
 				}
 				else
 				{
 					list = new List<KPlayerInfo>();
-					list.Add(kplayerInfo);
-					num++;
-					sortedDictionary.Add(key, list);
+					list.Add(pi);
+					rankTable.Add(key, list);
 				}
 			}
 		}
-		int num2 = 0;
-		int num3 = sortedDictionary.Count;
-		int num4 = 0;
-		foreach (KeyValuePair<int, List<KPlayerInfo>> keyValuePair in sortedDictionary)
+		int rankIndex = rankTable.Count;
+		int rankCnt = 0;
+		foreach (KeyValuePair<int, List<KPlayerInfo>> keyValuePair in rankTable)
 		{
-			List<KPlayerInfo> value = keyValuePair.Value;
-			foreach (KPlayerInfo kplayerInfo2 in value)
+			foreach (KPlayerInfo pi in keyValuePair.Value)
 			{
-				num2++;
 				// With three distinct keys, the lowest group gets rank 3 and the highest gets rank
 				// 1.
-				int text2 = num3 - num4;
-				if (kplayerInfo2 == KGameManager.Get().m_combatState.m_localPI)
+				int rank = rankIndex - rankCnt;
+				if (pi == KGameManager.Get().m_combatState.m_localPI)
 				{
-					this.m_rank.text = text2.ToString();
+					this.m_rank.text = rank.ToString();
 					return;
 				}
 			}
-			num4++;
+			rankCnt++;
 		}
 	}
 
@@ -469,15 +462,15 @@ public class KGuiCombatUser : MonoBehaviour
 		this.m_timeConsumeLabel.text = combatState.GetUnitProduceTime(unitByName, combatState.m_localPI).ToString("F1") + KLocalizeManager.GetLocalizeText("eDesc_Sec");
 		this.m_labelArmorRate.text = "+" + unitByName.m_totalBonusArmor + "%";
 		// Shown value is base times (1 + bonus%). Example: health 500 at +20% gives 600.0.
-		this.m_labelArmorValue.text = (unitByName.m_health * (1f + (float)unitByName.m_totalBonusArmor * 0.01f)).ToString("f1");
+		this.m_labelArmorValue.text = (unitByName.m_health * (1f + unitByName.m_totalBonusArmor * 0.01f)).ToString("f1");
 		this.m_labelSpeedRate.text = "+" + unitByName.m_totalBonusSpeed + "%";
-		this.m_labelSpeedValue.text = (unitByName.m_speed * (1f + (float)unitByName.m_totalBonusSpeed * 0.01f)).ToString("f1");
+		this.m_labelSpeedValue.text = (unitByName.m_speed * (1f + unitByName.m_totalBonusSpeed * 0.01f)).ToString("f1");
 		this.m_labelReloadRate.text = "+" + unitByName.m_totalBonusReloadSpeed + "%";
 		this.m_labelHitRate.text = "+" + unitByName.m_totalBonusHitRate + "%";
 		this.m_labelDetectRate.text = "+" + unitByName.m_totalBonusDetectRange + "%";
-		this.m_labelDetectValue.text = (unitByName.m_detectRange * (1f + (float)unitByName.m_totalBonusDetectRange * 0.01f)).ToString("f1");
+		this.m_labelDetectValue.text = (unitByName.m_detectRange * (1f + unitByName.m_totalBonusDetectRange * 0.01f)).ToString("f1");
 		this.m_labelRepairRate.text = "+" + unitByName.m_totalRepairSpeed + "%";
-		this.m_labelRepairValue.text = (unitByName.m_repairSpeed * (1f + (float)unitByName.m_totalRepairSpeed * 0.01f)).ToString("f1");
+		this.m_labelRepairValue.text = (unitByName.m_repairSpeed * (1f + unitByName.m_totalRepairSpeed * 0.01f)).ToString("f1");
 		// Mount flags are a bit set: bit 1 laser sight, bit 2 laser interceptor, bit 4 plasma
 		// stealth.
 		if ((unitByName.m_mountFlag & 1) != 0)
