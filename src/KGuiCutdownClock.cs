@@ -10,7 +10,6 @@ public class KGuiCutdownClock : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		float num = this.m_cutdownTimer.GetRemainingTime();
-		this.m_clockLabel.text = KAuxLib.FormatSeconds((int)num, false);
+		this.m_clockLabel.text = KAuxLib.FormatSeconds((int)this.m_cutdownTimer.GetRemainingTime(), false);
 	}
 }

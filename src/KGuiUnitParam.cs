@@ -47,7 +47,7 @@ public class KGuiUnitParam : MonoBehaviour
 		m_paramPanel.SetActive (_showParam);
 	}
 	
-	KTimer m_upateTimer = new KTimer (0.1f);
+	KTimer m_updateTimer = new KTimer (0.1f);
 	private void OnSwitchUnitParam ()
 	{
 		m_paramPanel.SetActive (!m_paramPanel.activeSelf);
@@ -55,7 +55,7 @@ public class KGuiUnitParam : MonoBehaviour
 	
 	public void Update ()
 	{
-		if (m_upateTimer.Update())
+		if (m_updateTimer.Update())
 		{
 			if (m_unit == null)
 			{
