@@ -6,9 +6,9 @@ namespace GameClient
 {
     #region RPC2SpecAttribute
     /// <summary>
-    /// نطاق-RPC-سمات- 
-    /// [RPC2] طريقة العامة  
-    /// [RPC2 ("강制 postfix")] 
+    /// RPC 속성
+    /// [RPC2] 공개 메서드
+    /// [RPC2 ("강제 postfix")]
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class RPC2 : System.Attribute
@@ -79,7 +79,7 @@ namespace GameClient
             }
         }
 
-        //네 오브젝트인치
+        //내 오브젝트인지
         public bool isMine
         {
             get
@@ -165,8 +165,6 @@ namespace GameClient
         /// </summary>
         public bool Execute(string funcName, params object[] parameters)
         {
-            bool ret = false;
-
             if (parameters == null)
             {
                 // The message objects are shared from Utility, so each one is overwritten on the
@@ -369,7 +367,7 @@ namespace GameClient
             {
                 Debug.LogError(funcName + " not found.");
             }
-            return ret;
+            return false;
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace GameClient
         {
             get
             {
-                return owner_guid == NetworkHelper.myguid ? true : false;
+                return owner_guid == NetworkHelper.myguid;
             }
         }
 
@@ -55,7 +55,7 @@ namespace GameClient
                 return false;
             }
 
-            return lhs.id == rhs.id ? true : false;
+            return lhs.id == rhs.id;
         }
 
         public static bool operator !=(NetworkViewID lhs, NetworkViewID rhs)
@@ -69,7 +69,7 @@ namespace GameClient
                 return true;
             }
 
-            return lhs.id != rhs.id ? true : false;
+            return lhs.id != rhs.id;
         }
     }
 }
