@@ -8,9 +8,9 @@ namespace GameClient
         /// <summary>
         /// Values are sent as plain ints, so the numbers must match the server.
         /// </summary>
-        public const int Server = 0;    //서버만 | 서버만
-        public const int Others = 1;    //다른클라이언트만 | 다른 클라이언트로 간다
-        public const int All = 2;       //서버와 모든 클라이언트 | 서버 및 모든 클라이언트에
-        public const int Single = 3;    //나만 | 나만
+        public const int Server = 0;    //서버만
+        public const int Others = 1;    //다른클라이언트만
+        public const int All = 2;       //서버와 모든 클라이언트
+        public const int Single = 3;    //나만
     }
 }
