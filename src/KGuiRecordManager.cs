@@ -92,25 +92,25 @@ public class KGuiRecordManager : MonoBehaviour
 			if (pi.m_ePlayerRole != KPlayerInfo.EPlayerRole.ePlayer) continue;
 			// Ranking key is score + kills - deaths, e.g. 10 + 3 - 5 = 8, while the row still
 			// shows the raw score.
-			int score = pi.m_score + pi.m_killCnt - pi.m_deadCnt;
-			List<KPlayerInfo> obj;
+			int key = pi.m_score + pi.m_killCnt - pi.m_deadCnt;
+			List<KPlayerInfo> list;
 			// Players with equal keys share one list and so share one rank.
-			if (rankTable.TryGetValue(score, out obj))
+			if (rankTable.TryGetValue(key, out list))
 			{
-				obj.Add(pi);
+				list.Add(pi);
 				++pi_count;
 			}
 			else
 			{
-				obj = new List<KPlayerInfo>();
-				obj.Add(pi);
+				list = new List<KPlayerInfo>();
+				list.Add(pi);
 				++pi_count;
-				rankTable.Add(score, obj);
+				rankTable.Add(key, list);
 			}
 			
 		}
 
-		int firstIndex = 0;
+		int visitCnt = 0;
 		// SortedDictionary walks keys from lowest to highest, so the rank counts down from the
 		// number of distinct keys, and the best key gets rank 1.
 		int rankIndex = rankTable.Count;
@@ -124,10 +124,10 @@ public class KGuiRecordManager : MonoBehaviour
 				if (KGameManager.Get().m_combatState.m_localPI.m_facID != pi.m_facID)
 					clr = m_enemyClr;
 
-				firstIndex++;
+				visitCnt++;
 				// Rows are filled from the bottom up, so the highest key lands in row 0. For
 				// example, with 4 players the first one visited goes to row 3.
-				int recordIndex = pi_count - firstIndex;
+				int recordIndex = pi_count - visitCnt;
 				// Players beyond the available rows are skipped, but rankCnt still advances for
 				// their group.
 				if (recordIndex >= m_records.Length) continue;
